@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One run of the game as the example starts it, on the tests' save folder, driven by the
+/// example's own commands; the printed lines are kept for the checks.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+	// SaveLoadGame keeps its path for the whole process, so every test shares this folder.
+	public static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "swipe-puzzle-tests");
+	readonly TextWriter console = Console.Out;
+	readonly StringWriter output = new StringWriter();
+	bool quit;
+
+	public GameRun(bool freshSave = true)
+	{
+		if (freshSave && Directory.Exists(SaveFolder))
+			Directory.Delete(SaveFolder, true);
+		UnityEngine.Random.InitState(7);
+		Console.SetOut(output);
+		Scenes.Launch(SaveFolder);
+		Run("wait 3");
+	}
+
+	public string Output { get { return output.ToString(); } }
+
+	/// <summary>Runs the commands and returns what they printed.</summary>
+	public string Run(params string[] commands)
+	{
+		int from = output.GetStringBuilder().Length;
+		foreach (string command in commands)
+			quit |= !Commands.Execute(command);
+		return output.ToString().Substring(from);
+	}
+
+	public void Dispose()
+	{
+		if (!quit)
+			Run("quit");
+		Console.SetOut(console);
+		Assert.Equal(0, Engine.exceptions);
+	}
+}
