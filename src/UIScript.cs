@@ -222,6 +222,7 @@ public class UIScript:MonoBehaviour {
 				blob.gameObject.SetActive(true);
 			} else {
 				musicManager.instance.stopSlowMo();
+				scenemanager.changeStateToREVERT();
 			}
 			
 			
@@ -349,9 +350,7 @@ public class UIScript:MonoBehaviour {
 		if(blob.getSCORE() > PlayerPrefs.GetInt ("HIGHSCORE")) {
 			PlayerPrefs.SetInt ("HIGHSCORE",blob.getSCORE());
 			showHighScore ();
-			// Reads "launchcount", a different key from "launchCount" used elsewhere, so this
-			// check and the others can disagree.
-			if(PlayerPrefs.GetInt("launchcount") > 1) {
+			if(PlayerPrefs.GetInt("launchCount") > 1) {
 				musicManager.instance.playHighScoreSound();
 			}
 		}
@@ -523,6 +522,7 @@ public class UIScript:MonoBehaviour {
 				blob.gameObject.SetActive(true);
 			} else {
 				musicManager.instance.stopSlowMo();
+				scenemanager.changeStateToREVERT();
 			}
 			
 			
