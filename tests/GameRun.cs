@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +37,27 @@ public sealed class GameRun : IDisposable
 		foreach (string command in commands)
 			quit |= !Commands.Execute(command);
 		return output.ToString().Substring(from);
+	}
+
+	/// <summary>The wall the blob's colour matches, as show reports it.</summary>
+	public string Matching() { return Regex.Match(Run("show"), "blob-matches=(\\w+)").Groups[1].Value; }
+
+	public void SwipeMatching() { Run("swipe " + Matching(), "wait 1.2"); }
+
+	public void SwipeWrong()
+	{
+		string m = Matching();
+		Run("swipe " + (m == "up" ? "down" : m == "down" ? "up" : m == "left" ? "right" : "left"), "wait 2");
+	}
+
+	/// <summary>Closes the mode popup if it shows, presses play and makes the four tutorial moves.</summary>
+	public void PlayTutorial()
+	{
+		if (GameObject.Find("ThroneUpdateCanvas(Clone)") != null)
+			Run("click ThroneUpdateCanvas(Clone) discoverWorldsPressed");
+		Run("click UIManager click_Play", "wait 3");
+		for (int i = 0; i < 4; i++)
+			SwipeMatching();
 	}
 
 	public void Dispose()
