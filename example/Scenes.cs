@@ -40,6 +40,8 @@ public static class Scenes
 		List<Type> all = new List<Type>(types);
 		all.Insert(0, typeof(RectTransform));
 		GameObject go = new GameObject(name, all.ToArray());
+		if (go.GetComponent<Text>() != null)
+			go.tag = "textUI";
 		if (parent != null)
 			go.transform.SetParent(parent, false);
 		built.Add(go);

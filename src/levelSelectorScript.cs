@@ -149,8 +149,7 @@ public class levelSelectorScript : MonoBehaviour {
 
 	public void setFontForAllText(bool GoTMode){
 	
-		// arryOfTextGameObjects is never assigned in this class, so it must be set elsewhere
-		// before this runs or Length throws.
+		arryOfTextGameObjects = GameObject.FindGameObjectsWithTag ("textUI");
 		Debug.Log ("Find all the textUI count: "+arryOfTextGameObjects.Length);
 		for(int i=0;i<arryOfTextGameObjects.Length;i++)
 		{

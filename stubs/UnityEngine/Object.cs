@@ -156,6 +156,11 @@ namespace UnityEngine
 			return null;
 		}
 
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			return Engine.objects.FindAll(go => go.tag == tag && go.inScene() && go.activeInHierarchy).ToArray();
+		}
+
 		internal bool inScene()
 		{
 			return !destroyed && !prefab && (ownTransform.parent == null || ownTransform.parent.gameObject.inScene());
