@@ -18,10 +18,16 @@ public sealed class GameRun : IDisposable
 	readonly StringWriter output = new StringWriter();
 	bool quit;
 
-	public GameRun(bool freshSave = true)
+	public GameRun(bool freshSave = true, Action savedPrefs = null)
 	{
 		if (freshSave && Directory.Exists(SaveFolder))
 			Directory.Delete(SaveFolder, true);
+		if (savedPrefs != null)
+		{
+			Engine.Boot(SaveFolder);
+			savedPrefs();
+			PlayerPrefs.Save();
+		}
 		UnityEngine.Random.InitState(7);
 		Console.SetOut(output);
 		Scenes.Launch(SaveFolder);
@@ -58,6 +64,12 @@ public sealed class GameRun : IDisposable
 		Run("click UIManager click_Play", "wait 3");
 		for (int i = 0; i < 4; i++)
 			SwipeMatching();
+	}
+
+	public void GiveUp()
+	{
+		SwipeWrong();
+		Run("click UIManager click_GiveUp", "wait 2");
 	}
 
 	public void Dispose()
