@@ -70,10 +70,11 @@ public static class Commands
 	static void click(string name, string rest)
 	{
 		string[] parts = rest.Split(' ', 2);
-		GameObject target = GameObject.Find(name);
+		// A button may call a script on an object that is hidden, so hidden objects count too.
+		GameObject target = GameObject.Find(name) ?? Array.Find(Engine.SceneObjects(), go => go.name == name);
 		if (target == null)
 		{
-			Console.WriteLine("no active object " + name);
+			Console.WriteLine("no object " + name);
 			return;
 		}
 		object arg = null;

@@ -128,6 +128,7 @@ public class PlayerMetricsScript : MonoBehaviour
 	}
 
 	private void updateDailyHighscore(){
+		ResetDailyHighscore = false;
 		metric.DailyHighscore = 0;
 		metric.Time_dailyHighscore = System.DateTime.Now;
 	}
@@ -139,6 +140,7 @@ public class PlayerMetricsScript : MonoBehaviour
 		metric.ThisWeekHighscore = 0;
 		metric.ThisWeekTotalscore = 0;
 		metric.Time_weeklyMetric = System.DateTime.Now;
+		ResetWeeklyMetric = false;
 	}
 
 	private void getProgressFromPlayerPrefs(){

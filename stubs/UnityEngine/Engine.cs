@@ -35,6 +35,9 @@ namespace UnityEngine
 			exceptions = 0;
 		}
 
+		/// <summary>Every object of the scene, inactive ones too, as the host sees them.</summary>
+		public static GameObject[] SceneObjects() { return objects.FindAll(go => go.inScene()).ToArray(); }
+
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
 		/// <summary>Keeps an object out of the scene, as a prefab that Instantiate copies.</summary>
