@@ -70,6 +70,51 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void ShrinkingAwayOpensTheLoseDialogAndPastTheCapOnlyRetryStays()
+	{
+		using (GameRun game = new GameRun(savedPrefs: () => { PlayerPrefs.SetInt("launchCount", 1); PlayerPrefs.SetInt("ModePopUpShown", 1); PlayerPrefs.SetInt("LIVES", 10); }))
+		{
+			game.PlayTutorial();
+			game.SwipeMatching();
+			game.Run("wait 2");
+			Assert.False(Scenes.blob.gameObject.activeSelf);
+			Assert.True(Scenes.ui.canvas_WrongMove.enabled);
+			Assert.False(Scenes.ui.img_WrongMove.gameObject.activeSelf);
+			game.Run("click UIManager click_Continue", "wait 1");
+			Assert.True(Scenes.blob.gameObject.activeSelf);
+			Assert.Equal(sceneManagerScript.GAMESTATE.PLAY, Scenes.sceneManager.getState());
+			for (int price = 2; price <= CONSTANTS._CAPVALUEFORRETRY; price++)
+			{
+				game.SwipeWrong();
+				Assert.True(Scenes.ui.btn_ContinueDiamond.gameObject.activeSelf);
+				game.Run("click UIManager click_Continue", "wait 2");
+			}
+			game.SwipeWrong();
+			Assert.False(Scenes.ui.btn_ContinueDiamond.gameObject.activeSelf);
+			Assert.False(Scenes.ui.btn_Continue.gameObject.activeSelf);
+			Assert.Equal("RETRY", Scenes.ui.lbl_GiveUpText.text);
+		}
+	}
+
+	[Fact]
+	public void EveryThirdGiveUpShowsAnAdAndTheSeventhLaunchAsksForARatingOnce()
+	{
+		using (GameRun game = new GameRun(savedPrefs: () => { PlayerPrefs.SetInt("launchCount", 6); PlayerPrefs.SetInt("ModePopUpShown", 1); }))
+		{
+			game.PlayTutorial();
+			game.GiveUp();
+			for (int round = 2; round <= 3; round++)
+			{
+				Assert.DoesNotContain("Ads: interstitial shown", game.Output);
+				game.Run("click UIManager click_Play", "wait 3");
+				game.GiveUp();
+			}
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(game.Output, "Ads: interstitial shown"));
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(game.Output, "Rate prompt: Loving this beautiful minimalist game"));
+		}
+	}
+
+	[Fact]
 	public void GameOverSavesProgressAndMetricsAndANewHighScoreOpensThePopUp()
 	{
 		int firstScore;
@@ -98,6 +143,7 @@ public class RoundTests
 			while (Scenes.blob.getSCORE() <= firstScore)
 				game.SwipeMatching();
 			Assert.Contains("play HighScore", game.Output);
+			Assert.Equal("Today's Best Score !", GameObject.Find("mainText").GetComponent<Text>().text);
 			game.SwipeWrong();
 			game.Run("click UIManager click_GiveUp", "wait 2");
 			Assert.True(Scenes.ui.HighScoreCanvas.gameObject.activeSelf);
