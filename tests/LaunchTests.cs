@@ -11,6 +11,7 @@ public class LaunchTests
 			Assert.Equal(sceneManagerScript.GAMESTATE.OPENINGSCENE, Scenes.sceneManager.getState());
 			Assert.Equal(1, PlayerPrefs.GetInt("launchCount"));
 			Assert.Equal(CONSTANTS._INITIALDIAMONDS, PlayerPrefs.GetInt("LIVES"));
+			Assert.NotEqual(0f, Scenes.walls.wallArray[0].transform.eulerAngles.z);
 			Assert.Equal(1, PlayerPrefs.GetInt("soundEnabled"));
 			Assert.NotNull(GameObject.Find("ThroneUpdateCanvas(Clone)"));
 			Assert.EndsWith("MasterAudio: mute everything", game.Output.Substring(0, game.Output.IndexOf("No saved data")).Trim());

@@ -71,6 +71,7 @@ namespace UnityEngine
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = true; }
 		public void Pause() { playing = false; }
+		// No particles are simulated, so there are none to remove.
 		public void Clear() { }
 	}
 

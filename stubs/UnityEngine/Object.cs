@@ -54,8 +54,6 @@ namespace UnityEngine
 		private Transform ownTransform;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
