@@ -24,6 +24,15 @@ public class SavedMetricsTests
 	}
 
 	[Fact]
+	public void RecentScoresKeepTheLastFiveNewestLast()
+	{
+		Metrics metrics = new Metrics();
+		for (int score = 1; score <= 6; score++)
+			metrics.addRecentScore(score);
+		Assert.Equal(new[] { 2, 3, 4, 5, 6 }, metrics.recentScoresArray);
+	}
+
+	[Fact]
 	public void BinderRefusesAFileHoldingAnotherType()
 	{
 		Engine.Boot(GameRun.SaveFolder);
