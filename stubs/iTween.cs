@@ -1,14 +1,11 @@
 // Stand-in for the iTween animation plug-in: a working replacement written from how the game calls it; each tween lives on its target and runs in its Update.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
 	public enum EaseType { linear, easeOutBack, easeInBack, spring, easeOutExpo }
-
-	static List<iTween> running = new List<iTween>();
 
 	string kind;
 	Hashtable args;
@@ -41,9 +38,10 @@ public class iTween : MonoBehaviour
 
 	public static void StopByName(string name)
 	{
-		foreach (iTween tween in running.ToArray())
-			if (tween != null && name.Equals(tween.args["name"]))
-				tween.stop();
+		foreach (GameObject target in Engine.SceneObjects())
+			foreach (iTween tween in target.GetComponents<iTween>())
+				if (name.Equals(tween.args["name"]))
+					tween.stop();
 	}
 
 	public static int Count(GameObject target)
@@ -76,7 +74,6 @@ public class iTween : MonoBehaviour
 		tween.ease = args.Contains("easetype") ? (EaseType)Enum.Parse(typeof(EaseType), args["easetype"].ToString(), true) : EaseType.easeOutExpo;
 		tween.loop = args.Contains("looptype") ? args["looptype"].ToString().ToLowerInvariant() : "none";
 		tween.ignoreTimeScale = args.Contains("ignoretimescale") && (bool)args["ignoretimescale"];
-		running.Add(tween);
 	}
 
 	static bool same(Hashtable a, Hashtable b)
@@ -94,7 +91,6 @@ public class iTween : MonoBehaviour
 	void stop()
 	{
 		done = true;
-		running.Remove(this);
 		Destroy(this);
 	}
 
