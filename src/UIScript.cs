@@ -492,7 +492,6 @@ public class UIScript:MonoBehaviour {
 		btn_GiveUp.GetComponent<RectTransform> ().offsetMin = new Vector2(0,0);
 		
 		lbl_GiveUpText.text = ("RETRY");
-		btn_ContinueDiamond.gameObject.SetActive (true);
 	}
 
 	

@@ -65,7 +65,9 @@ public class musicManager : MonoBehaviour {
 		}
 	}
 
+	// Each round ends here, so slow motion ends with it.
 	public void restartTrackSequence() {
+		stopSlowMo();
 		if (SerializableGame._CURRENTGAME.metrics.IsGoTMode) {
 			MasterAudio.StartPlaylist("ThronesPlaylist");
 		} else {

@@ -50,10 +50,10 @@ public sealed class GameRun : IDisposable
 
 	public void SwipeMatching() { Run("swipe " + Matching(), "wait 1.2"); }
 
-	public void SwipeWrong()
+	public string SwipeWrong()
 	{
 		string m = Matching();
-		Run("swipe " + (m == "up" ? "down" : m == "down" ? "up" : m == "left" ? "right" : "left"), "wait 2");
+		return Run("swipe " + (m == "up" ? "down" : m == "down" ? "up" : m == "left" ? "right" : "left"), "wait 2");
 	}
 
 	/// <summary>Closes the mode popup if it shows, presses play and makes the four tutorial moves.</summary>

@@ -63,9 +63,18 @@ public class RoundTests
 			Assert.Equal(1f, Time.timeScale);
 			game.SwipeWrong();
 			Assert.Equal("x 2", Scenes.ui.lbl_RequiredDiamondsText.text);
-			game.Run("click UIManager click_GiveUp", "wait 1");
+			game.Run("click UIManager click_Continue", "wait 2");
+			game.SwipeWrong();
+			Assert.False(Scenes.ui.btn_ContinueDiamond.gameObject.activeSelf);
+			Assert.True(Scenes.ui.btn_Continue.gameObject.activeSelf);
+			string givenUp = game.Run("click UIManager click_GiveUp", "wait 1");
 			Assert.Equal(sceneManagerScript.GAMESTATE.GAMEOVERSCENE, Scenes.sceneManager.getState());
 			Assert.False(Scenes.ui.canvas_WrongMove.enabled);
+			Assert.Equal(5f, GameObject.Find("Main Camera").GetComponent<Camera>().orthographicSize);
+			Assert.Contains("pitch 1", givenUp);
+			game.Run("click UIManager click_Play", "wait 3");
+			game.SwipeMatching();
+			Assert.Contains("pitch 0.5", game.SwipeWrong());
 		}
 	}
 
