@@ -158,6 +158,10 @@ public static class Scenes
 		foreach (GameObject go in built.ToArray())
 			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
 				fillUnassigned(mb);
+		// Each label of the lose dialog sits on its button, and shows only with it.
+		ui.lbl_RequiredDiamondsText.transform.SetParent(ui.btn_ContinueDiamond.transform, false);
+		ui.lbl_ContinueText.transform.SetParent(ui.btn_Continue.transform, false);
+		ui.lbl_GiveUpText.transform.SetParent(ui.btn_GiveUp.transform, false);
 		ui.HighScoreCanvas.gameObject.SetActive(false);
 	}
 
