@@ -118,7 +118,6 @@ public static class Scenes
 		GameObject levelSelect = make("pnl_LevelSelect", uiManager.transform, typeof(Image), typeof(Animator));
 		ui.pnl_LevelSelect = levels.pnl_LevelSelect = levelSelect.GetComponent<Image>();
 		ui.levelSelectAnimation = levels.levelSelectAnimation = levelSelect.GetComponent<Animator>();
-		ui.levelSelectAnimation.SetBool("isLevelPanelHidden", true);
 		levels.NormalWorldsPanel = make("NormalWorldsPanel", levelSelect.transform, typeof(Image), typeof(CanvasGroup)).GetComponent<Image>();
 		levels.GoTWorldsPanel = make("GoTWorldsPanel", levelSelect.transform, typeof(Image), typeof(CanvasGroup)).GetComponent<Image>();
 		for (int i = 1; i <= 10; i++)
@@ -163,6 +162,18 @@ public static class Scenes
 		ui.lbl_ContinueText.transform.SetParent(ui.btn_Continue.transform, false);
 		ui.lbl_GiveUpText.transform.SetParent(ui.btn_GiveUp.transform, false);
 		ui.HighScoreCanvas.gameObject.SetActive(false);
+		background.currBGCompletePanel.gameObject.SetActive(false);
+		ui.canvas_Shop.gameObject.AddComponent<ShopHideClip>();
+	}
+
+	/// <summary>The effect of the shop's hide clip: once it has played, the shop canvas is gone.</summary>
+	class ShopHideClip : MonoBehaviour
+	{
+		void Update()
+		{
+			if (GetComponent<Animator>().GetBool("isShopHidden"))
+				gameObject.SetActive(false);
+		}
 	}
 
 	/// <summary>An unassigned field of a script gets a placeholder: a child named after the field.</summary>

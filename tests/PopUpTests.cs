@@ -92,13 +92,18 @@ public class PopUpTests
 	[Fact]
 	public void ShopOpensFromMenusAndFromTheLoseDialogResumesOncePaid()
 	{
-		using (GameRun game = new GameRun(savedPrefs: () => { PlayerPrefs.SetInt("launchCount", 1); PlayerPrefs.SetInt("ModePopUpShown", 1); }))
+		using (GameRun game = new GameRun(savedPrefs: () => { PlayerPrefs.SetInt("launchCount", 1); PlayerPrefs.SetInt("ModePopUpShown", 1); PlayerPrefs.SetInt("showRemoveAds", 1); }))
 		{
 			game.Run("click UIManager click_Shop");
 			Assert.True(Scenes.ui.isShopActive());
-			game.Run("click UIManager click_Close");
-			PlayerPrefs.SetInt("LIVES", 0);
-			game.PlayTutorial();
+			game.Run("click UIManager click_Close", "click UIManager click_Play", "wait 3");
+			Assert.True(Scenes.ui.isAdPromptActive());
+			game.Run("click UIManager click_Shop", "click UIManager click_Close", "click UIManager close_AdPrompt", "wait 1");
+			Assert.False(Scenes.ui.isAdPromptActive());
+			Assert.Equal(0, PlayerPrefs.GetInt("showRemoveAds"));
+			for (int i = 0; i < 4; i++)
+				game.SwipeMatching();
+			Assert.Equal(4, Scenes.blob.getSwipes());
 			game.SwipeWrong();
 			game.Run("click UIManager click_getMoreDiamonds", "wait 1");
 			Assert.True(Scenes.ui.isShopActive());
@@ -107,12 +112,8 @@ public class PopUpTests
 			Assert.True(Scenes.ui.canvas_WrongMove.enabled);
 			game.Run("click UIManager click_getMoreDiamonds", "click UIManager click_ShareHighScoreText", "wait 3");
 			Assert.False(Scenes.ui.isShopActive());
-			Assert.Equal(0, PlayerPrefs.GetInt("LIVES"));
+			Assert.Equal(2, Scenes.blob.getRequiredDiamondsToUnlock());
 			Assert.Equal(sceneManagerScript.GAMESTATE.PLAY, Scenes.sceneManager.getState());
-			Scenes.ui.requestRemoveAds.gameObject.SetActive(true);
-			game.Run("click UIManager close_AdPrompt");
-			Assert.False(Scenes.ui.isAdPromptActive());
-			Assert.Equal(0, PlayerPrefs.GetInt("showRemoveAds"));
 		}
 	}
 

@@ -53,6 +53,8 @@ namespace UnityEngine
 		public float speed = 1;
 		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
 		public void SetBool(string name, bool value) { bools[name] = value; }
+		// Switched off and on again, it starts from its controller's defaults: every bool false.
+		internal override void reset() { bools.Clear(); }
 	}
 
 	public class Canvas : Behaviour { }

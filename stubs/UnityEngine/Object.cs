@@ -177,7 +177,15 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
+		bool isEnabled = true;
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set { bool switchedOn = value && !isEnabled; isEnabled = value; if (switchedOn) reset(); }
+		}
+
+		// What a component of this kind starts again from when it is switched back on.
+		internal virtual void reset() { }
 	}
 
 	public sealed class Coroutine
