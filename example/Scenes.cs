@@ -162,6 +162,7 @@ public static class Scenes
 		ui.lbl_ContinueText.transform.SetParent(ui.btn_Continue.transform, false);
 		ui.lbl_GiveUpText.transform.SetParent(ui.btn_GiveUp.transform, false);
 		ui.HighScoreCanvas.gameObject.SetActive(false);
+		background.currentBGCompleteMsg.transform.SetParent(background.currBGCompletePanel.transform, false);
 		background.currBGCompletePanel.gameObject.SetActive(false);
 		ui.canvas_Shop.gameObject.AddComponent<ShopHideClip>();
 	}

@@ -42,10 +42,12 @@ public class WorldTests
 		using (GameRun game = new GameRun(savedPrefs: () => { set("bglaunch", 1); set("ModePopUpShown", 1); PlayerPrefs.SetString("LASTGAME", "1,54"); }))
 		{
 			Assert.Equal(54, Scenes.background.getCurrentLevelsUnlockedForBG());
+			Assert.Null(GameObject.Find("currBGCompletePanel"));
 			game.PlayTutorial();
 			while (Scenes.background.getCurrentLevelsUnlockedForBG() < CONSTANTS._SIZEBG1)
 				game.SwipeMatching();
 			game.GiveUp();
+			Assert.NotNull(GameObject.Find("currBGCompletePanel"));
 			Assert.Equal(1, PlayerPrefs.GetInt("CompletedBg1"));
 			Assert.Equal(1, PlayerPrefs.GetInt("isBG3Unlocked"));
 			Assert.Contains("report achievement achievement_go_unlocked", game.Output);
@@ -64,10 +66,19 @@ public class WorldTests
 	{
 		using (GameRun game = new GameRun(savedPrefs: () => set("ModePopUpShown", 1)))
 		{
-			game.Run("click UIManager click_LevelSelect false");
+			game.Run("click UIManager click_LevelSelect false", "wait 0.1");
+			Assert.False(Scenes.ui.levelSelectAnimation.GetBool("isLevelPanelHidden"));
+			Assert.True(Scenes.ui.unlockPanelAnimator.GetBool("isUnlockPanelHidden"));
 			Assert.Equal("0%", text("txt_percent1"));
 			Assert.False(GameObject.Find("img_lock1") != null);
 			Assert.NotNull(GameObject.Find("img_lock3"));
+			game.Run("click UIManager click_selectBackground 1", "wait 0.1");
+			Assert.True(Scenes.ui.levelSelectAnimation.GetBool("isLevelPanelHidden"));
+			Assert.False(Scenes.ui.unlockPanelAnimator.GetBool("isUnlockPanelHidden"));
+			game.PlayTutorial();
+			game.GiveUp();
+			game.Run("click UIManager click_LevelSelect false", "wait 0.1");
+			Assert.False(Scenes.ui.levelSelectAnimation.GetBool("isLevelPanelHidden"));
 			game.Run("click UIManager setName Goa", "click UIManager setDiamonds 3", "click UIManager click_selectBackground 3");
 			Assert.Equal("Explore 100% of San Francisco to unlock Goa", text("txt_exploreText"));
 			Assert.Equal("x 3", text("txt_requiredDiamonds"));
