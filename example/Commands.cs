@@ -9,12 +9,28 @@ using UnityEngine.UI;
 /// </summary>
 public static class Commands
 {
+	const string usage = "commands: wait S | swipe up|down|left|right | click OBJECT METHOD [ARG] | show | texts OBJECT | pause | quit";
+
 	/// <summary>Runs one command line; false once the program should end.</summary>
 	public static bool Execute(string line)
 	{
 		string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return true;
+		// A typed mistake is reported and the next command taken, as Unity logs a failed call.
+		try
+		{
+			return execute(words);
+		}
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+		{
+			Console.WriteLine(e.Message + " " + usage);
+			return true;
+		}
+	}
+
+	static bool execute(string[] words)
+	{
 		switch (words[0])
 		{
 			case "wait":
@@ -27,7 +43,7 @@ public static class Commands
 				click(words[1], words[2]);
 				break;
 			case "show":
-				Console.WriteLine(show());
+				Console.WriteLine(Scenes.sceneManager == null ? "the game scene is not loaded yet" : show());
 				break;
 			case "texts":
 				GameObject target = GameObject.Find(words[1]);
@@ -44,7 +60,7 @@ public static class Commands
 				Engine.Quit();
 				return false;
 			default:
-				Console.WriteLine("commands: wait S | swipe up|down|left|right | click OBJECT METHOD [ARG] | show | texts OBJECT | pause | quit");
+				Console.WriteLine(usage);
 				break;
 		}
 		return true;
@@ -57,7 +73,7 @@ public static class Commands
 		Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
 		float d = Screen.width / 5;
 		Vector2 drag = direction == "up" ? new Vector2(1, d) : direction == "down" ? new Vector2(1, -d)
-			: direction == "left" ? new Vector2(-d, 1) : new Vector2(d, 1);
+			: direction == "left" ? new Vector2(-d, 1) : direction == "right" ? new Vector2(d, 1) : throw new FormatException("no direction " + direction + ".");
 		Input.SetTouch(true, centre);
 		Engine.Frame();
 		Input.SetTouch(true, centre + drag);
@@ -105,18 +121,16 @@ public static class Commands
 		return "none";
 	}
 
+	// The object's own Text, then those of its shown children, depth first.
 	static System.Collections.Generic.List<Text> texts(Transform parent)
 	{
 		System.Collections.Generic.List<Text> found = new System.Collections.Generic.List<Text>();
+		Text text = parent.GetComponent<Text>();
+		if (text != null)
+			found.Add(text);
 		foreach (Transform child in parent)
-		{
-			if (!child.gameObject.activeInHierarchy)
-				continue;
-			Text text = child.GetComponent<Text>();
-			if (text != null)
-				found.Add(text);
-			found.AddRange(texts(child));
-		}
+			if (child.gameObject.activeInHierarchy)
+				found.AddRange(texts(child));
 		return found;
 	}
 }

@@ -36,11 +36,18 @@ public static class SaveLoadGame
 		if (File.Exists (path)) {
 			BinaryFormatter bf = new BinaryFormatter ();
 			// The binder limits deserialisation to the saved types; anything else throws
-			// SerializationException.
+			// SerializationException, which fails the load.
 			bf.Binder = new MetricsBinder ();
 			FileStream file = File.Open (path, FileMode.Open);
-			_SAVEDGAME = (SerializableGame)bf.Deserialize (file); 
-			file.Close ();
+			try {
+				_SAVEDGAME = (SerializableGame)bf.Deserialize (file); 
+			} catch (System.Exception e) {
+				// A damaged or foreign save leaves the current game as the caller set it.
+				Debug.Log ("Saved data could not be read: " + e.Message);
+				return;
+			} finally {
+				file.Close ();
+			}
 			SerializableGame._CURRENTGAME = _SAVEDGAME;
 			Debug.Log ("Metrics found and loaded.");
 		} else {

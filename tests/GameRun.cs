@@ -18,7 +18,7 @@ public sealed class GameRun : IDisposable
 	readonly StringWriter output = new StringWriter();
 	bool quit;
 
-	public GameRun(bool freshSave = true, Action savedPrefs = null)
+	public GameRun(bool freshSave = true, Action savedPrefs = null, string firstCommand = "wait 3")
 	{
 		if (freshSave && Directory.Exists(SaveFolder))
 			Directory.Delete(SaveFolder, true);
@@ -31,7 +31,7 @@ public sealed class GameRun : IDisposable
 		UnityEngine.Random.InitState(7);
 		Console.SetOut(output);
 		Scenes.Launch(SaveFolder);
-		Run("wait 3");
+		Run(firstCommand);
 	}
 
 	public string Output { get { return output.ToString(); } }

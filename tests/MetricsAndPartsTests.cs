@@ -6,10 +6,11 @@ using Xunit;
 
 public class MetricsAndPartsTests
 {
-	static int playRound(GameRun game)
+	static int playRound(GameRun game, int correctMoves = 1)
 	{
 		game.PlayTutorial();
-		game.SwipeMatching();
+		for (int i = 0; i < correctMoves; i++)
+			game.SwipeMatching();
 		int score = Scenes.blob.getSCORE();
 		game.GiveUp();
 		return score;
@@ -32,19 +33,22 @@ public class MetricsAndPartsTests
 			Assert.Equal(first, loaded.AverageScore);
 			Assert.Equal(first, loaded.DailyHighscore);
 			Assert.Equal(0, loaded.SessionHighscore);
+			Assert.Equal(first, loaded.recentScoresArray[4]);
+			Assert.False(loaded.IsFirstSave);
 			loaded.Time_dailyHighscore = DateTime.Now.AddDays(-2);
 			loaded.Time_weeklyMetric = DateTime.Now.AddDays(-8);
 		}
 		using (GameRun game = new GameRun(freshSave: false))
 		{
 			Metrics metrics = SerializableGame._CURRENTGAME.metrics;
-			int second = playRound(game);
+			int second = playRound(game, 6);
 			Assert.Equal(second, metrics.DailyHighscore);
 			Assert.Equal(first, metrics.PastWeekHighscore);
 			Assert.Equal(second, metrics.ThisWeekTotalscore);
-			game.Run("click UIManager click_Play", "wait 3");
-			int third = playRound(game);
-			Assert.Equal(Math.Max(second, third), metrics.DailyHighscore);
+			game.Run("click HighScoreCanvas killPanel", "wait 1");
+			int third = playRound(game, 0);
+			Assert.True(third < second);
+			Assert.Equal(second, metrics.DailyHighscore);
 			Assert.Equal(first, metrics.PastWeekHighscore);
 			Assert.Equal(second + third, metrics.ThisWeekTotalscore);
 		}
@@ -79,9 +83,8 @@ public class MetricsAndPartsTests
 	{
 		using (GameRun game = new GameRun())
 		{
-			Text fps = GameObject.Find("FPSText").GetComponent<Text>();
-			Assert.Equal("50.00 FPS", fps.text);
-			Assert.Equal(Color.green, fps.color);
+			Assert.Equal("FPSText: 50.00 FPS", game.Run("texts FPSText").Trim());
+			Assert.Equal(Color.green, GameObject.Find("FPSText").GetComponent<Text>().color);
 			Assert.Null(GameObject.Find("DebugCanvas"));
 			game.Run("click DebugCanvas debugMessage Start");
 			Assert.Equal("Start CLICKED!", GameObject.Find("message").GetComponent<Text>().text);

@@ -34,12 +34,12 @@ public class RoundTests
 			game.SwipeMatching();
 			Assert.NotEqual(before, wallColours());
 			int score = Scenes.blob.getSCORE();
-			for (int swipe = 11; swipe <= 20; swipe++)
+			for (int swipe = 11; swipe < 20; swipe++)
 				game.SwipeMatching();
+			Assert.Contains("play DiamondEarned", game.Run("swipe " + game.Matching(), "wait 0.4"));
 			Assert.Equal(CONSTANTS._INITIALDIAMONDS + 1, PlayerPrefs.GetInt("LIVES"));
-			Assert.Contains("play DiamondEarned", game.Output);
 			Assert.True(Scenes.blob.getSCORE() >= score + 10 + 5);
-			Assert.NotEqual(0f, GameObject.Find("smallDiamond").transform.eulerAngles.y);
+			Assert.InRange(GameObject.Find("smallDiamond").transform.eulerAngles.y, 10f, 350f);
 		}
 	}
 
@@ -152,6 +152,7 @@ public class RoundTests
 			while (Scenes.blob.getSCORE() <= firstScore)
 				game.SwipeMatching();
 			Assert.Contains("play HighScore", game.Output);
+			Assert.Contains("play HighScore", game.Run("swipe " + game.Matching(), "wait 1.2"));
 			Assert.Equal("Today's Best Score !", GameObject.Find("mainText").GetComponent<Text>().text);
 			game.SwipeWrong();
 			game.Run("click UIManager click_GiveUp", "wait 2");

@@ -1,28 +1,10 @@
 using System.Collections;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using UnityEngine;
 using Xunit;
 
 public class SavedMetricsTests
 {
-	[Fact]
-	public void SavedGameLoadsBackWithItsMetrics()
-	{
-		Engine.Boot(GameRun.SaveFolder);
-		SerializableGame._CURRENTGAME = new SerializableGame();
-		SerializableGame._CURRENTGAME.metrics.GamesPlayed = 3;
-		SerializableGame._CURRENTGAME.metrics.addRecentScore(42);
-		SaveLoadGame.saveMetrics();
-
-		SerializableGame._CURRENTGAME = new SerializableGame();
-		SaveLoadGame.loadMetrics();
-		Assert.Equal(3, SerializableGame._CURRENTGAME.metrics.GamesPlayed);
-		Assert.Equal(42, SerializableGame._CURRENTGAME.metrics.recentScoresArray[4]);
-		Assert.False(SerializableGame._CURRENTGAME.metrics.IsFirstSave);
-	}
-
 	[Fact]
 	public void RecentScoresKeepTheLastFiveNewestLast()
 	{
@@ -33,11 +15,22 @@ public class SavedMetricsTests
 	}
 
 	[Fact]
-	public void BinderRefusesAFileHoldingAnotherType()
+	public void AFileTheBinderRefusesLeavesAFreshGameThatCountsAndIsSavedOverIt()
 	{
-		Engine.Boot(GameRun.SaveFolder);
-		using (FileStream file = File.Create(Path.Combine(GameRun.SaveFolder, "ogame.elririo")))
-			new BinaryFormatter().Serialize(file, new ArrayList { 1 });
-		Assert.Throws<SerializationException>(() => SaveLoadGame.loadMetrics());
+		using (GameRun game = new GameRun(savedPrefs: () => {
+			using (FileStream file = File.Create(Path.Combine(GameRun.SaveFolder, "ogame.elririo")))
+				new BinaryFormatter().Serialize(file, new ArrayList { 1 });
+		}))
+		{
+			Assert.Contains("Saved data could not be read: Unexpected type in saved data", game.Output);
+			game.PlayTutorial();
+			game.GiveUp();
+			Assert.Equal(1, SerializableGame._CURRENTGAME.metrics.GamesPlayed);
+		}
+		using (GameRun game = new GameRun(freshSave: false))
+		{
+			Assert.Contains("Metrics found and loaded.", game.Output);
+			Assert.Equal(1, SerializableGame._CURRENTGAME.metrics.GamesPlayed);
+		}
 	}
 }

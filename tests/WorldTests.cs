@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -101,29 +102,50 @@ public class WorldTests
 		}
 	}
 
-	[Fact]
-	public void EveryWorldScriptLoadsItsElementsAndAnimatesInPlay()
+	static readonly int[] sizes = { 0, CONSTANTS._SIZEBG1, CONSTANTS._SIZEBG2, CONSTANTS._SIZEBG3, CONSTANTS._SIZEBG4, CONSTANTS._SIZEBG5,
+		CONSTANTS._SIZEBG6, CONSTANTS._SIZEBG7, CONSTANTS._SIZEBG8, CONSTANTS._SIZEBG9, CONSTANTS._SIZEBG10 };
+
+	static GameRun allWorldsAt(System.Func<int, int> progress)
 	{
-		int[] sizes = { 0, CONSTANTS._SIZEBG1, CONSTANTS._SIZEBG2, CONSTANTS._SIZEBG3, CONSTANTS._SIZEBG4, CONSTANTS._SIZEBG5,
-			CONSTANTS._SIZEBG6, CONSTANTS._SIZEBG7, CONSTANTS._SIZEBG8, CONSTANTS._SIZEBG9, CONSTANTS._SIZEBG10 };
-		using (GameRun game = new GameRun(savedPrefs: () => {
+		return new GameRun(savedPrefs: () => {
 			set("ModePopUpShown", 1);
 			set("bglaunch", 1);
-			PlayerPrefs.SetString("LASTGAME", "1," + (sizes[1] - 2));
-			for (int n = 1; n <= 10; n++) { set("isBG" + n + "Unlocked", 1); set("PROGRESSION_BG" + n, sizes[n] - 2); }
-		}))
+			PlayerPrefs.SetString("LASTGAME", "1," + progress(1));
+			for (int n = 1; n <= 10; n++) { set("isBG" + n + "Unlocked", 1); set("PROGRESSION_BG" + n, progress(n)); }
+		});
+	}
+
+	static string pose(Transform t) { return t.position + " " + t.eulerAngles + " " + t.localScale; }
+
+	[Fact]
+	public void EveryWorldScriptLoadsItsElementsRevealsThemInPlayAndAnimatesThem()
+	{
+		using (GameRun game = allWorldsAt(n => 2))
+		{
+			for (int n = 1; n <= 10; n++)
+			{
+				game.Run("click UIManager click_selectBackground " + n, "wait 2", "click UIManager click_Play", "wait 3");
+				Assert.NotNull(canvas.Find("bg" + n + "_" + (sizes[n] - 1)));
+				Assert.Equal(sizes[n], CONSTANTS._CURRENTBGSIZE);
+				Assert.True(canvas.Find("bg" + n + "_1").gameObject.activeSelf);
+				Image revealed = canvas.Find("bg" + n + "_2").GetComponent<Image>();
+				while (!revealed.gameObject.activeSelf)
+					game.SwipeMatching();
+				game.Run("wait 1");
+				Assert.True(revealed.color.a >= 1);
+				game.GiveUp();
+				game.Run("click HighScoreCanvas killPanel", "wait 1");
+			}
+		}
+		using (GameRun game = allWorldsAt(n => sizes[n] - 2))
 		{
 			for (int n = 1; n <= 10; n++)
 			{
 				game.Run("click UIManager click_selectBackground " + n, "wait 2");
-				Assert.NotNull(canvas.Find("bg" + n + "_" + (sizes[n] - 1)));
-				Assert.True(canvas.Find("bg" + n + "_" + (sizes[n] - 3)).gameObject.activeSelf);
-				Assert.Equal(sizes[n], CONSTANTS._CURRENTBGSIZE);
-				game.Run("click UIManager click_Play", "wait 3");
-				game.SwipeMatching();
-				game.SwipeMatching();
-				Assert.Equal(sceneManagerScript.GAMESTATE.PLAY, Scenes.sceneManager.getState());
-				game.GiveUp();
+				Transform[] elements = Enumerable.Range(0, sizes[n]).Select(i => canvas.Find("bg" + n + "_" + i)).ToArray();
+				string[] before = elements.Select(pose).ToArray();
+				game.Run("wait 1");
+				Assert.Contains(Enumerable.Range(0, sizes[n]), i => pose(elements[i]) != before[i]);
 			}
 		}
 	}

@@ -36,12 +36,8 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour { }
 
-	public class Collision2D
-	{
-		public Collider2D collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		internal Collision2D(Collider2D other) { collider = other; }
-	}
+	// OnCollisionEnter2D never reads its argument, so the contact carries nothing.
+	public class Collision2D { }
 
 	public class Rigidbody : Component { }
 

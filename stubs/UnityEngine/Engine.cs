@@ -66,7 +66,11 @@ namespace UnityEngine
 					call(mb, "OnDestroy", null);
 			foreach (GameObject go in objects)
 				if (go.inScene())
+				{
+					foreach (Component c in go.components)
+						c.destroyed = true;
 					go.destroyed = true;
+				}
 			objects.RemoveAll(go => go.destroyed);
 			behaviours.Clear();
 			destroyQueue.Clear();
@@ -203,15 +207,20 @@ namespace UnityEngine
 				return false;
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = new object[ps.Length];
-			if (ps.Length == 1)
-				args[0] = value == null || ps[0].ParameterType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, ps[0].ParameterType);
 			try
 			{
+				if (ps.Length == 1)
+					args[0] = value == null || ps[0].ParameterType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, ps[0].ParameterType);
 				object result = m.Invoke(mb, args);
 				if (result is IEnumerator)
 					mb.StartCoroutine((IEnumerator)result);
 			}
 			catch (TargetInvocationException e) { report(e.InnerException); }
+			// An argument of the wrong kind fails the call, which is logged; the game goes on.
+			catch (Exception e) when (e is InvalidCastException || e is FormatException || e is OverflowException)
+			{
+				Console.WriteLine("SendMessage " + name + " failed: " + e.Message);
+			}
 			return true;
 		}
 
@@ -241,8 +250,8 @@ namespace UnityEngine
 					now.Add(key);
 					if (touching.Contains(key))
 						continue;
-					a.gameObject.SendMessageQuiet("OnCollisionEnter2D", new Collision2D(b));
-					b.gameObject.SendMessageQuiet("OnCollisionEnter2D", new Collision2D(a));
+					a.gameObject.SendMessageQuiet("OnCollisionEnter2D", new Collision2D());
+					b.gameObject.SendMessageQuiet("OnCollisionEnter2D", new Collision2D());
 				}
 			touching = now;
 		}

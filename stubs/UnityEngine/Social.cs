@@ -1,4 +1,4 @@
-// Stand-in for Unity's Social API (UnityEngine.SocialPlatforms): sign-in is not rebuilt, so nobody is ever signed in and reports are printed.
+// Stand-in for Unity's Social API (UnityEngine.SocialPlatforms): sign-in is not rebuilt, so nobody is ever signed in and reports are printed; also the Unity Analytics namespace's one empty type, which the game imports and never calls.
 using System;
 
 namespace UnityEngine.SocialPlatforms
