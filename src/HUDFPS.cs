@@ -28,9 +28,9 @@ public class HUDFPS : MonoBehaviour
 	void  Update()
 	{
 		timeleft -= Time.deltaTime;
-		// Adds this frame's instantaneous rate scaled by timeScale, so a paused game (timeScale 0)
-		// adds nothing; deltaTime of zero would add infinity.
-		accum += Time.timeScale/Time.deltaTime;
+		// Adds this frame's instantaneous rate scaled by timeScale, so a paused game (timeScale 0,
+		// and so deltaTime 0) adds nothing.
+		accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
 		++frames;
 		
 		// Interval ended - update GUI text and start new interval

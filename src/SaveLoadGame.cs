@@ -25,8 +25,11 @@ public static class SaveLoadGame
 		BinaryFormatter bf = new BinaryFormatter ();
 		// File.Create overwrites any earlier save.
 		FileStream file = File.Create (path); 
-		bf.Serialize (file, _SAVEDGAME); 
-		file.Close ();
+		try {
+			bf.Serialize (file, _SAVEDGAME); 
+		} finally {
+			file.Close ();
+		}
 		Debug.Log("Metrics saved.");
 	}
 

@@ -39,6 +39,9 @@ public class StatsScript : MonoBehaviour {
         Debug.Log("initPopUp");
         // The object must be active before the tweens start, or iTween cannot run them.
         this.gameObject.SetActive(true);
+        // A fade-out still running would close the panel under the new fade-in.
+        iTween.Stop(gameObject);
+        isFadeOut = false;
         setData();
         // Generate a new Hashtable and store it in local variable hash1
         Hashtable hash1 = new Hashtable();

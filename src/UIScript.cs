@@ -208,9 +208,7 @@ public class UIScript:MonoBehaviour {
 			
 			musicManager.instance.stopSlowMo();
 			
-			// Diamonds are only taken while still in PLAY; outside PLAY the price still rises
-			// below but LIVES is left as is.
-			if(scenemanager.isState(sceneManagerScript.GAMESTATE.PLAY) && PlayerPrefs.GetInt("LIVES") - blob.getRequiredDiamondsToUnlock() >= 0) {
+			if(PlayerPrefs.GetInt("LIVES") - blob.getRequiredDiamondsToUnlock() >= 0) {
 				PlayerPrefs.SetInt("LIVES",PlayerPrefs.GetInt("LIVES") - blob.getRequiredDiamondsToUnlock());
 			}
 			// Raises the price every time a continue is granted, so later continues cost more
@@ -538,6 +536,7 @@ public class UIScript:MonoBehaviour {
 		canvas_WrongMove.enabled = false;
 		clickStateForGA = SHOP_STATE_FOR_ANALYTICS.LOSE_CLICK;
 		canvas_Shop.gameObject.SetActive(true);
+		shopAnimator.speed = 1;
 		shopAnimator.SetBool("isShopHidden",false);
 		setAwaitingPurchase(true);				
 	}
@@ -560,8 +559,7 @@ public class UIScript:MonoBehaviour {
 			canvas_WrongMove.enabled = true;
 			iTween.ScaleTo(wrongMovePanel.gameObject, Vector3.one, .2f);
 			shopAnimator.SetBool("isShopHidden",true);
-			// Multiplies the animator speed each time, so repeated closes from the lose dialog
-			// compound it.
+			// Speeds up the hide under the slowed time; each shop open sets the speed back to 1.
 			shopAnimator.speed = shopAnimator.speed * 20;
 		}
 	}
@@ -709,6 +707,7 @@ public class UIScript:MonoBehaviour {
 			musicManager.instance.playButtonSound();
 			clickStateForGA = SHOP_STATE_FOR_ANALYTICS.BOTTOM_BAR_CLICK;
 			canvas_Shop.gameObject.SetActive(true);
+			shopAnimator.speed = 1;
 			shopAnimator.SetBool("isShopHidden",false);
 		}
 		flurryManager.getFlurryInstance ().LogEvent ("Shop Button Pressed");

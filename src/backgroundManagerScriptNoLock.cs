@@ -696,6 +696,7 @@ public class backgroundManagerScriptNoLock : MonoBehaviour
         // Elements unlocked since the last baseline, added into the running metrics total.
         int currentMoves = currentLevelsUnlockedForBG-SerializableGame._CURRENTGAME.metrics.PreviousElementsUnlocked;
         SerializableGame._CURRENTGAME.metrics.ElementsUnlocked += currentMoves;
+        SerializableGame._CURRENTGAME.metrics.PreviousElementsUnlocked = currentLevelsUnlockedForBG;
         scenemanager.changeStateToGAMEOVERSCENE();
     }
 
@@ -730,6 +731,7 @@ public class backgroundManagerScriptNoLock : MonoBehaviour
         // count.
         unlockedElementsBeforeGameSession = 0;
         currentLevelsUnlockedForBG = PlayerPrefs.GetInt("PROGRESSION_BG"+bgnum);
+        SerializableGame._CURRENTGAME.metrics.PreviousElementsUnlocked = currentLevelsUnlockedForBG;
         calculateMovesForNextUnlock();
         progressbar.resetProgressValueFrom();
         progressbar.changeIcon(currentBG);

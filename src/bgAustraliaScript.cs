@@ -199,7 +199,7 @@ public class bgAustraliaScript : MonoBehaviour {
 			for(int i = 18 ; i < 49; i++) {
 				// These indices fade in rather than slide, matching the fade set chosen in
 				// loadAllBackgroundElements.
-				if((i > 22 && i < 27) || (i >=36 && i <=42)  || (i==44))
+				if((i > 22 && i < 27) || (i >=36 && i <=42)  || (i==44) || (i == 46) || (i == 48))
 					continue;
 				if(currBGArray[i].activeSelf) {
 					backgroundmanager.setLockedOpacityElement(currBGArray[i]);

@@ -65,8 +65,8 @@ public class bgPatagoniaScript : MonoBehaviour {
 		//stating element checking if their is still some pre placed element is disable or not
 		//if already placed item dsisable no need bobbing those element
 		if(scenemanager.isState(sceneManagerScript.GAMESTATE.PLAY)){
-			// Only 12-57 slide. Everything outside that range fades.
-			for(int i=12;i<=57;i++){
+			// Only 12-56 slide. Everything outside that range fades.
+			for(int i=12;i<=56;i++){
 				if(currBGArray[i].activeSelf){
 					backgroundmanager.setLockedOpacityElement(currBGArray[i]);
 					// These elements shake while sliding. The others slide plainly.
@@ -131,7 +131,7 @@ public class bgPatagoniaScript : MonoBehaviour {
 			bgInstantiate.GetComponent<Image>().color=tempColor;
 
 			currBGPositions[i]=bgInstantiate.transform.position;
-			// Fading set: 0-11 and 57-61. This matches the sliding loop covering 12-57.
+			// Fading set: 0-11 and 57-61. This matches the sliding loop covering 12-56.
 			if(i<12 || (i>56 && i<62)){
 				isBGFade[i]=true;
 			}else{

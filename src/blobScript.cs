@@ -96,7 +96,8 @@ public class blobScript : MonoBehaviour {
 		SCORE = 0;
 		SWIPESMade = 0;
 
-		tutorialCount = 0;
+		// A tutorial finished earlier in this run stays finished after a scene reload.
+		tutorialCount = noTutorial ? 4 : 0;
 		isChangeTutorialSet = true;
 
 		isSwipeTaken = false;
@@ -339,10 +340,9 @@ public class blobScript : MonoBehaviour {
 					// the correct path at distanceToMove.
 					this.dist = distanceToMove - 0.5f;
 
-					// When the magnitudes are equal, the vertical direction wins. A component of
-					// exactly zero falls through to the last branch, which yields only RIGHT or
-					// BOTTOM.
-					if (distance.x > 0 && distance.y > 0) {
+					// When the magnitudes are equal, the vertical direction wins. A drag exactly
+					// along an axis goes that way; one with no length at all reads as BOTTOM.
+					if (distance.x >= 0 && distance.y > 0) {
 						if (Mathf.Abs(distance.x) > Mathf.Abs(distance.y)) {
 							currSwipe = SWIPE.RIGHT;
 							newPosition.x = distanceToMove;
@@ -350,7 +350,7 @@ public class blobScript : MonoBehaviour {
 							currSwipe = SWIPE.TOP;
 							newPosition.y = distanceToMove;
 						}
-					} else if (distance.x < 0 && distance.y > 0) {
+					} else if (distance.x < 0 && distance.y >= 0) {
 						if (Mathf.Abs(distance.x) > Mathf.Abs(distance.y)) {
 							currSwipe = SWIPE.LEFT;
 							newPosition.x = -distanceToMove;

@@ -484,6 +484,7 @@ public class levelSelectorScript : MonoBehaviour {
 	}
 	public void click_yesRedirect(){
 		canvas_Shop.gameObject.SetActive(true);
+		shopAnimator.speed = 1;
 		if(shopAnimator.GetBool("isShopHidden"))
 			shopAnimator.SetBool ("isShopHidden", false);
 		

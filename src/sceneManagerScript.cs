@@ -260,11 +260,11 @@ public class sceneManagerScript : MonoBehaviour {
             for(int comp = 0 ; comp < levelDifficultNode.Count; comp++)
             {
                 if (comp == 0)
-                    UNLOCK_LAYER_CONST = float.Parse(levelDifficultNode[comp].InnerText);
+                    UNLOCK_LAYER_CONST = float.Parse(levelDifficultNode[comp].InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 if (comp == 1)
-                    UNLOCK_LAYER_MUL = float.Parse(levelDifficultNode[comp].InnerText);
+                    UNLOCK_LAYER_MUL = float.Parse(levelDifficultNode[comp].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
-                levelDifficult[levelDifficultCount, comp] = float.Parse(levelDifficultNode[comp].InnerText);
+                levelDifficult[levelDifficultCount, comp] = float.Parse(levelDifficultNode[comp].InnerText, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         nodeList = xmldoc.GetElementsByTagName("UNLOCK_LAYER_EVERY");

@@ -51,6 +51,8 @@ public class PopUpTests
 			game.Run("click statsCanvas killPanel", "wait 1");
 			Assert.Null(GameObject.Find("statsCanvas"));
 			Assert.Equal(0f, lastBar.fillAmount);
+			game.Run("click UIManager click_Stats", "wait 1", "click statsCanvas killPanel", "wait 0.06", "click UIManager click_Stats", "wait 1");
+			Assert.NotNull(GameObject.Find("statsCanvas"));
 		}
 	}
 
@@ -105,6 +107,7 @@ public class PopUpTests
 				game.SwipeMatching();
 			Assert.Equal(4, Scenes.blob.getSwipes());
 			game.SwipeWrong();
+			int lives = PlayerPrefs.GetInt("LIVES");
 			game.Run("click UIManager click_getMoreDiamonds", "wait 1");
 			Assert.True(Scenes.ui.isShopActive());
 			Assert.False(Scenes.ui.canvas_WrongMove.enabled);
@@ -113,6 +116,7 @@ public class PopUpTests
 			game.Run("click UIManager click_getMoreDiamonds", "click UIManager click_ShareHighScoreText", "wait 3");
 			Assert.False(Scenes.ui.isShopActive());
 			Assert.Equal(2, Scenes.blob.getRequiredDiamondsToUnlock());
+			Assert.Equal(lives, PlayerPrefs.GetInt("LIVES")); // one diamond shared, one spent
 			Assert.Equal(sceneManagerScript.GAMESTATE.PLAY, Scenes.sceneManager.getState());
 		}
 	}

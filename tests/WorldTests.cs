@@ -35,6 +35,23 @@ public class WorldTests
 			Assert.True(canvas.Find("bg1_0").gameObject.activeSelf);
 			Assert.False(canvas.Find("bg1_1").gameObject.activeSelf);
 		}
+		// The level file's 0.5 per element holds with a decimal comma too: 11 moves at 2 elements.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			using (GameRun game = new GameRun(savedPrefs: () => { set("bglaunch", 1); PlayerPrefs.SetString("LASTGAME", "1,2"); }))
+			{
+				game.PlayTutorial();
+				for (int i = 0; i < 7; i++)
+					game.SwipeMatching();
+				Assert.Equal(3, Scenes.background.getCurrentLevelsUnlockedForBG());
+			}
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
