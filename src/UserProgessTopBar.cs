@@ -54,7 +54,7 @@ public class UserProgessTopBar : MonoBehaviour
         int sessionHighScore = SerializableGame._CURRENTGAME.metrics.SessionHighscore;
                 
                 // A zero daily best is treated as "no best yet" and never triggers a banner.
-                if (todaysBestScore > 0 && score >= todaysBestScore && score >= sessionHighScore && isBoth == false){
+                if (todaysBestScore > 0 && score >= todaysBestScore && score >= sessionHighScore && isBoth == false && isTodayBestCollision == false){
                     isBoth = true;
                     isTodayBestCollision = true;
                     isSessionCollision = true;
