@@ -31,13 +31,9 @@ public class bgAustraliaScript : MonoBehaviour {
 	bool bobbing13;
 	bool bobbing14;
 
-	/// <summary>
-	/// Sized 49 by hand while loading runs to CONSTANTS._SIZEBG2, so both must agree or loading or
-	/// the frame loops go out of range.
-	/// </summary>
-	GameObject[] currBGArray = new GameObject[49];
-	Vector3[]  currBGPositions = new Vector3[49];
-	bool[] isBGFade = new bool[49];
+	GameObject[] currBGArray = new GameObject[CONSTANTS._SIZEBG2];
+	Vector3[]  currBGPositions = new Vector3[CONSTANTS._SIZEBG2];
+	bool[] isBGFade = new bool[CONSTANTS._SIZEBG2];
 
 	string pathbg = CONSTANTS._BGPATH;
 	

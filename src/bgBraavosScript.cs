@@ -24,12 +24,9 @@ public class bgBraavosScript : MonoBehaviour {
 	bool bobbing7;
 	bool bobbing8;
 
-	/// <summary>
-	/// Sized 53 by hand; this must match CONSTANTS._SIZEBG8 used when loading.
-	/// </summary>
-	GameObject[] currBGArray = new GameObject[53];
-	Vector3[]  currBGPositions = new Vector3[53];
-	bool[] isBGFade = new bool[53];
+	GameObject[] currBGArray = new GameObject[CONSTANTS._SIZEBG8];
+	Vector3[]  currBGPositions = new Vector3[CONSTANTS._SIZEBG8];
+	bool[] isBGFade = new bool[CONSTANTS._SIZEBG8];
 
 	string pathbg = CONSTANTS._BGPATH;
 	// Use this for initialization

@@ -24,12 +24,9 @@ public class bgKingsLandingScript : MonoBehaviour {
 	bool bobbing8;
 	bool bobbing9;
 
-	/// <summary>
-	/// Sized 67 by hand; this must match CONSTANTS._SIZEBG7 used when loading.
-	/// </summary>
-	GameObject[] currBGArray = new GameObject[67];
-	Vector3[]  currBGPositions = new Vector3[67];
-	bool[] isBGFade = new bool[67];
+	GameObject[] currBGArray = new GameObject[CONSTANTS._SIZEBG7];
+	Vector3[]  currBGPositions = new Vector3[CONSTANTS._SIZEBG7];
+	bool[] isBGFade = new bool[CONSTANTS._SIZEBG7];
 
 	string pathbg = CONSTANTS._BGPATH;
 	// Use this for initialization

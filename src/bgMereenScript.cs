@@ -9,18 +9,18 @@ public class bgMereenScript : MonoBehaviour {
 	private sceneManagerScript scenemanager;
 
 	//background element array
-	private GameObject[] currBGArray=new GameObject[84];
+	private GameObject[] currBGArray=new GameObject[CONSTANTS._SIZEBG6];
 	/// <summary>
 	/// Positions are captured at load and serve as the targets that slide-in elements move back to.
 	/// </summary>
-	private Vector3[] currBGPositions=new Vector3[84];
+	private Vector3[] currBGPositions=new Vector3[CONSTANTS._SIZEBG6];
 	private Color tempColor;
 	private Vector3 tempPosition;
 	/// <summary>
 	/// True means the element only fades in. False means it slides from an off-screen park position
 	/// and is shown at locked opacity.
 	/// </summary>
-	private bool[] isBGFade=new bool[84];
+	private bool[] isBGFade=new bool[CONSTANTS._SIZEBG6];
 	private bool bobbing1,bobbing2,bobbing3,bobbing4;
 	private string pathbg=CONSTANTS._BGPATH;
 	// Use this for initialization

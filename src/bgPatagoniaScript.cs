@@ -9,11 +9,11 @@ public class bgPatagoniaScript : MonoBehaviour {
 	private sceneManagerScript scenemanager;
 
 	//background element array
-	private GameObject[] currBGArray=new GameObject[62];
-	private Vector3[] currBGPositions=new Vector3[62];
+	private GameObject[] currBGArray=new GameObject[CONSTANTS._SIZEBG4];
+	private Vector3[] currBGPositions=new Vector3[CONSTANTS._SIZEBG4];
 	private Color tempColor;
 	private Vector3 tempPosition;
-	private bool[] isBGFade=new bool[62];
+	private bool[] isBGFade=new bool[CONSTANTS._SIZEBG4];
 	/// <summary>
 	/// Five one-shot flags, one per bobbing element: 8, 9, 10, 11 and 61.
 	/// </summary>

@@ -9,11 +9,11 @@ public class bgSanFranciscoScript : MonoBehaviour {
 	private sceneManagerScript scenemanager;
 
 	//background element array
-	private GameObject[] currBGArray=new GameObject[55];
-	private Vector3[] currBGPositions=new Vector3[55];
+	private GameObject[] currBGArray=new GameObject[CONSTANTS._SIZEBG1];
+	private Vector3[] currBGPositions=new Vector3[CONSTANTS._SIZEBG1];
 	private Color tempColor;
 	private Vector3 tempPosition;
-	private bool[] isBGFade=new bool[55];
+	private bool[] isBGFade=new bool[CONSTANTS._SIZEBG1];
 	private bool bobbing1,bobbing2,bobbing3,bobbing4;
 	private string pathbg=CONSTANTS._BGPATH;
 	// Use this for initialization

@@ -13,11 +13,11 @@ public class bgSpaceScript : MonoBehaviour {
 	private GameObject rParticleEmitter;
 
 	//background element array
-	private GameObject[] currBGArray=new GameObject[53];
-	private Vector3[] currBGPositions=new Vector3[53];
+	private GameObject[] currBGArray=new GameObject[CONSTANTS._SIZEBG5];
+	private Vector3[] currBGPositions=new Vector3[CONSTANTS._SIZEBG5];
 	private Color tempColor;
 	private Vector3 tempPosition;
-	private bool[] isBGFade=new bool[53];
+	private bool[] isBGFade=new bool[CONSTANTS._SIZEBG5];
 	private bool bobbing1,bobbing2,bobbing3,bobbing4;
 	private string pathbg=CONSTANTS._BGPATH;
 	// Use this for initialization

@@ -9,11 +9,11 @@ public class bgWinterFellScript : MonoBehaviour {
 	private sceneManagerScript scenemanager;
 
 	//background element array
-	private GameObject[] currBGArray=new GameObject[57];
-	private Vector3[] currBGPositions=new Vector3[57];
+	private GameObject[] currBGArray=new GameObject[CONSTANTS._SIZEBG10];
+	private Vector3[] currBGPositions=new Vector3[CONSTANTS._SIZEBG10];
 	private Color tempColor;
 	private Vector3 tempPosition;
-	private bool[] isBGFade=new bool[57];
+	private bool[] isBGFade=new bool[CONSTANTS._SIZEBG10];
 	private bool bobbing1,bobbing2,bobbing3,bobbing4;
 	private string pathbg=CONSTANTS._BGPATH;
 	// Use this for initialization
