@@ -37,8 +37,5 @@ public class GradienHandlerScript : MonoBehaviour {
 		Vector2 minDim = score.gameObject.GetComponent<RectTransform> ().anchorMin;
 		minDim.y = t;
 		score.gameObject.GetComponent<RectTransform> ().anchorMin = minDim;
-
-		Vector2 offsetPos = gameObject.GetComponent<RectTransform> ().rect.position;
-		offsetPos.y = 0;
 	}
 }

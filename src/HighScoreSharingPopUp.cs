@@ -36,7 +36,7 @@ public class HighScoreSharingPopUp : MonoBehaviour {
 		Hashtable hash = new Hashtable();
 		hash.Add("from",(float)  0.0);
 		hash.Add("to", (float) 1);
-		hash.Add("time", (float) 0.2f);
+		hash.Add("time", 0.2f);
 		hash.Add("onupdate", "TweenedSomeValue");
 		iTween.ValueTo(this.gameObject, hash);
 	}
@@ -69,7 +69,7 @@ public class HighScoreSharingPopUp : MonoBehaviour {
 				Hashtable hash = new Hashtable();
 				hash.Add("from",(float)  1);
 				hash.Add("to", (float) 0);
-				hash.Add("time", (float) 0.2f);
+				hash.Add("time", 0.2f);
 				hash.Add("onupdate", "TweenedSomeValue");
 				iTween.ValueTo(this.gameObject, hash);
 			}

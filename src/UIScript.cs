@@ -572,7 +572,7 @@ public class UIScript:MonoBehaviour {
 	/// Every third give-up shows an interstitial; the counter is reset only in Start.
 	/// </summary>
 	public void click_GiveUp() {
-		counterForAds = ++counterForAds;
+		counterForAds++;
 		if(counterForAds % 3 == 0) {
 			adMobManager.ShowInterstitial();
 		}

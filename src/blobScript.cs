@@ -424,7 +424,7 @@ public class blobScript : MonoBehaviour {
 			} 
 
 			if (Input.GetMouseButtonDown(0) && !isSwipeTaken && !isSwiping) {
-					mouseDownPos = (Vector2)Input.mousePosition;
+					mouseDownPos = Input.mousePosition;
 					isSwiping = true;
 			}
 
@@ -677,8 +677,7 @@ public class blobScript : MonoBehaviour {
 	}
 
 	private void initBlob() {
-		int temp = UnityEngine.Random.Range(0, 4);
-		currentColorIndex = temp;
+		currentColorIndex = UnityEngine.Random.Range(0, 4);
 		name = CONSTANTS._BLOBNAME;
 		assignNewColor();
 		GetComponent<Renderer>().material.shader = CONSTANTS._SHADER;

@@ -67,7 +67,7 @@ public class spaceCometAnimation : MonoBehaviour {
 		// targets.
 		orgPosn.y = Random.Range(-7, 2);
 		this.gameObject.transform.position = orgPosn;
-		int randomSignToRotate = (int) Random.Range(0, 3);
+		int randomSignToRotate = Random.Range(0, 3);
 		// The restart x is always 9 while isLeftToRight stays true, so every pass travels from
 		// right to left toward x = -9.
 		orgPosn.x = 9.0f;

@@ -147,8 +147,8 @@ public class wallScript : MonoBehaviour
 					} else {
 						// Int overloads exclude the top: step 0..3 picks 90, 180, 270 or 360
 						// degrees, direction 0..1 picks the axis sign.
-						incrementStep = (int)Mathf.Floor(Random.Range(0,4));
-						direction = (int)Mathf.Floor(Random.Range(0,2));
+						incrementStep = Random.Range(0,4);
+						direction = Random.Range(0,2);
 					}
 
 					rotateTime=CONSTANTS._GAMEROTATETIME;
@@ -403,7 +403,7 @@ public class wallScript : MonoBehaviour
 	{
 		for(int i=0; i< wallArray.Length;i++) {
 			wallobj = wallArray[i];
-			wallobj.GetComponent<Renderer>().material.color = (Color)scenemanager.currentArrayOfColor[i];
+			wallobj.GetComponent<Renderer>().material.color = scenemanager.currentArrayOfColor[i];
 		}
 		scenemanager.changeStateToPLAY();
 	}
@@ -413,7 +413,7 @@ public class wallScript : MonoBehaviour
 	{
 		for(int i=0; i< wallArray.Length;i++) {
 			wallobj = wallArray[i];
-			wallobj.GetComponent<Renderer>().material.color = (Color)scenemanager.currentArrayOfColor[i];
+			wallobj.GetComponent<Renderer>().material.color = scenemanager.currentArrayOfColor[i];
 		}
 	}
 	
@@ -430,7 +430,7 @@ public class wallScript : MonoBehaviour
 			// after the loop.
 			zRotation = zRotation + 90;
 			wallobj.name = wallName[i];
-			wallobj.GetComponent<Renderer>().material.color = (Color)scenemanager.currentArrayOfColor[i];
+			wallobj.GetComponent<Renderer>().material.color = scenemanager.currentArrayOfColor[i];
 			wallobj.GetComponent<Renderer>().material.shader = CONSTANTS._SHADER;
 			wallArray.SetValue(wallobj, i);
 		}
