@@ -172,28 +172,28 @@ public class UIScript:MonoBehaviour {
 				// label during the tutorial.
 				if(scenemanager.getIsCorectWallSet() && PlayerPrefs.GetInt("launchCount")<=1) {
 					
-					string numpadForWallToSwipe = string.Empty;
+					string directionToSwipe = string.Empty;
 					
 					// Maps the wall index from the scene manager to a direction word; any other
 					// index leaves the hint as just "Swipe ".
 					switch((int)scenemanager.getCorrectWall()) {
 					case 0:
-						numpadForWallToSwipe = "Left";
+						directionToSwipe = "Left";
 						break;
 					case 1:
-						numpadForWallToSwipe = "Right";
+						directionToSwipe = "Right";
 						break;
 					case 2:
-						numpadForWallToSwipe = "Up";
+						directionToSwipe = "Up";
 						break;
 					case 3:
-						numpadForWallToSwipe = "Down";
+						directionToSwipe = "Down";
 						break;
 					default:
 						break;	
 					}
 					
-					lbl_Score.text = "Swipe " + numpadForWallToSwipe;
+					lbl_Score.text = "Swipe " + directionToSwipe;
 				} else {
 					lbl_Score.text = string.Empty;					
 				}

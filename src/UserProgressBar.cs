@@ -98,14 +98,14 @@ public class UserProgressBar : MonoBehaviour
                 {
                     avgAmount = 0.1f;
                 }
-                Vector2 bestScoreKasuMax = todaysBestScore.GetComponent<RectTransform>().anchorMax;
+                Vector2 markAnchorMax = todaysBestScore.GetComponent<RectTransform>().anchorMax;
                 // The mark is centred on the ratio with a fixed width of 0.1 in anchor space.
-                bestScoreKasuMax.x = avgAmount + 0.05f;
-                todaysBestScore.GetComponent<RectTransform>().anchorMax = bestScoreKasuMax;
+                markAnchorMax.x = avgAmount + 0.05f;
+                todaysBestScore.GetComponent<RectTransform>().anchorMax = markAnchorMax;
 
-                Vector2 bestScoreKasuMin = todaysBestScore.GetComponent<RectTransform>().anchorMin;
-                bestScoreKasuMin.x = avgAmount - 0.05f;
-                todaysBestScore.GetComponent<RectTransform>().anchorMin = bestScoreKasuMin;
+                Vector2 markAnchorMin = todaysBestScore.GetComponent<RectTransform>().anchorMin;
+                markAnchorMin.x = avgAmount - 0.05f;
+                todaysBestScore.GetComponent<RectTransform>().anchorMin = markAnchorMin;
 
             }
             else
@@ -130,13 +130,13 @@ public class UserProgressBar : MonoBehaviour
                 {
                     avgAmount = 0.1f;
                 }
-                Vector2 bestScoreKasuMax = sessionHighScore.GetComponent<RectTransform>().anchorMax;
-                bestScoreKasuMax.x = avgAmount + 0.05f;
-                sessionHighScore.GetComponent<RectTransform>().anchorMax = bestScoreKasuMax;
+                Vector2 markAnchorMax = sessionHighScore.GetComponent<RectTransform>().anchorMax;
+                markAnchorMax.x = avgAmount + 0.05f;
+                sessionHighScore.GetComponent<RectTransform>().anchorMax = markAnchorMax;
 
-                Vector2 bestScoreKasuMin = sessionHighScore.GetComponent<RectTransform>().anchorMin;
-                bestScoreKasuMin.x = avgAmount - 0.05f;
-                sessionHighScore.GetComponent<RectTransform>().anchorMin = bestScoreKasuMin;
+                Vector2 markAnchorMin = sessionHighScore.GetComponent<RectTransform>().anchorMin;
+                markAnchorMin.x = avgAmount - 0.05f;
+                sessionHighScore.GetComponent<RectTransform>().anchorMin = markAnchorMin;
             }
             else
             {

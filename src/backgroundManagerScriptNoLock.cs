@@ -694,8 +694,8 @@ public class backgroundManagerScriptNoLock : MonoBehaviour
         PlayerPrefs.SetString("LASTGAME", PlayerPrefs.GetInt("CURRENTBACKGROUND") + "," + PlayerPrefs.GetInt("CURRENTLEVEL"));
         PlayerPrefs.Save();
         // Elements unlocked since the last baseline, added into the running metrics total.
-        int currentMoves = currentLevelsUnlockedForBG-SerializableGame._CURRENTGAME.metrics.PreviousElementsUnlocked;
-        SerializableGame._CURRENTGAME.metrics.ElementsUnlocked += currentMoves;
+        int unlockedElements = currentLevelsUnlockedForBG-SerializableGame._CURRENTGAME.metrics.PreviousElementsUnlocked;
+        SerializableGame._CURRENTGAME.metrics.ElementsUnlocked += unlockedElements;
         SerializableGame._CURRENTGAME.metrics.PreviousElementsUnlocked = currentLevelsUnlockedForBG;
         scenemanager.changeStateToGAMEOVERSCENE();
     }
@@ -871,25 +871,25 @@ public class backgroundManagerScriptNoLock : MonoBehaviour
             default:
                 break;
         }
-        int currentMoves = 0;
+        int unlockedElements = 0;
         // On the opening screen the whole count is shown; elsewhere only the unlocks since the
         // baseline.
         if(scenemanager.isState(sceneManagerScript.GAMESTATE.OPENINGSCENE)){
-            currentMoves = currentLevelsUnlockedForBG;
+            unlockedElements = currentLevelsUnlockedForBG;
         }else{
-            currentMoves = currentLevelsUnlockedForBG - unlockedElementsBeforeGameSession;
+            unlockedElements = currentLevelsUnlockedForBG - unlockedElementsBeforeGameSession;
         }
         progressbar.setProgress(progress);
         // After a background switch during a session, the session delta means nothing, so the full
         // count is shown.
         if (currentBG == BGsetOnOpeningScreen)
         {
-            progressbar.setUnlocksBar(progress, currentMoves, nextUnlock);
+            progressbar.setUnlocksBar(progress, unlockedElements, nextUnlock);
         }
         else
         {
-            currentMoves = currentLevelsUnlockedForBG;
-            progressbar.setUnlocksBar(progress, currentMoves, nextUnlock);
+            unlockedElements = currentLevelsUnlockedForBG;
+            progressbar.setUnlocksBar(progress, unlockedElements, nextUnlock);
         }
         progressbar.changeIcon(currentBG);
         // Moves the baseline up, so the next session-only figure counts from here.
@@ -920,86 +920,86 @@ public class backgroundManagerScriptNoLock : MonoBehaviour
     /// </summary>
     public string getCurrentProgressBgName()
     {
-        string _currentBG = "undefined";
+        string bgName = "undefined";
 
         switch(getCurrentBG()){
             case 1:
-                _currentBG = "SanFrancisco";
+                bgName = "SanFrancisco";
                 break;
             case 2:
-                _currentBG = "Australia";    
+                bgName = "Australia";    
                 break;
             case 3:
-                _currentBG = "Goa";
+                bgName = "Goa";
                 break;
             case 4:
-                _currentBG = "Patagonia";
+                bgName = "Patagonia";
                 break;
             case 5:
-                _currentBG = "Space";
+                bgName = "Space";
                 break;
             case 6:
-                _currentBG = "HomeofDragons";
+                bgName = "HomeofDragons";
                 break;
             case 7:
-                _currentBG = "LandofKings";
+                bgName = "LandofKings";
                 break;
             case 8:
-                _currentBG = "LandofTitans";
+                bgName = "LandofTitans";
                 break;
             case 9:
-                _currentBG = "TheWall";
+                bgName = "TheWall";
                 break;
             case 10:
-                _currentBG = "IcyCastle";
+                bgName = "IcyCastle";
                 break;
             default:
                 break;                
         }
         
-        return _currentBG;
+        return bgName;
     }
 
     public string getBgNameFromBgNumber(int bgNo)
     {
-        string _currentBG = "undefined";
+        string bgName = "undefined";
         
         switch(bgNo){
             case 1:
-                _currentBG = "San Francisco";
+                bgName = "San Francisco";
                 break;
             case 2:
-                _currentBG = "Australia";    
+                bgName = "Australia";    
                 break;
             case 3:
-                _currentBG = "Goa";
+                bgName = "Goa";
                 break;
             case 4:
-                _currentBG = "Patagonia";
+                bgName = "Patagonia";
                 break;
             case 5:
-                _currentBG = "Space";
+                bgName = "Space";
                 break;
             case 6:
-                _currentBG = "Home of Dragons";
+                bgName = "Home of Dragons";
                 break;
             case 7:
-                _currentBG = "Land of Kings";
+                bgName = "Land of Kings";
                 break;
             case 8:
-                _currentBG = "Land of Titans";
+                bgName = "Land of Titans";
                 break;
             case 9:
-                _currentBG = "The Wall";
+                bgName = "The Wall";
                 break;
             case 10:
-                _currentBG = "Icy Castle";
+                bgName = "Icy Castle";
                 break;
             default:
                 break;                
         }
         
-        return _currentBG;
+        return bgName;
     }
 
     public float getCurrentProgressFraction()

@@ -372,7 +372,7 @@ public class levelSelectorScript : MonoBehaviour {
 	{
 		// The analytics event name is the world name plus " Pressed", with Status set to Unlocked
 		// or Locked.
-		string classname = bgmanager.getBgNameFromBgNumber (bgNum) + " Pressed";
+		string eventName = bgmanager.getBgNameFromBgNumber (bgNum) + " Pressed";
 		string result = " ";
 		// bgNumber is stored even for locked worlds so that click_yes and click_no act on the
 		// world that was picked.
@@ -441,7 +441,6 @@ public class levelSelectorScript : MonoBehaviour {
 		}
 		
 		Analytics.IAnalytics analytics = bgmanager.getUIManager().flurryManager.getFlurryInstance ();
-		string eventName = classname;
 		Dictionary<string, string> map = new Dictionary<string, string>
 		{
 			{ "Status", result},

@@ -516,15 +516,15 @@ public class wallScript : MonoBehaviour
 	/// Turns one wall about the origin through the given degrees, then snaps it to the other
 	/// transform's pose captured at the start.
 	/// </summary>
-	public IEnumerator rotateAllWalls(int temp, Transform thisTransform, Transform otherTransform,Vector3 rotateAxis, float degrees, float totalTime)
+	public IEnumerator rotateAllWalls(int wallIndex, Transform thisTransform, Transform otherTransform,Vector3 rotateAxis, float degrees, float totalTime)
 	{
 		// One running rotation per wall index; a second start for the same wall exits.
-		if(rotateing[temp]== true) {
+		if(rotateing[wallIndex]== true) {
 			yield break;
 		}
 		
 		rotating = true;
-		rotateing[temp] = true;
+		rotateing[wallIndex] = true;
 		Quaternion startRotation = thisTransform.rotation;
 		Vector3 startPosition = thisTransform.position;
 		Quaternion endRotation = otherTransform.rotation;
@@ -545,19 +545,19 @@ public class wallScript : MonoBehaviour
 		thisTransform.rotation = endRotation;
 		thisTransform.position = endPosition;
 		rotating = false;
-		rotateing[temp] = false;
+		rotateing[wallIndex] = false;
 		// Four increments, one per wall, tell Update the move is finished.
 		counterTime++;
 	}
 	
-	public IEnumerator RotateWallsSlowContinuous(int temp, Transform thisTransform, Transform otherTransform,Vector3 rotateAxis, float degrees, float totalTime)
+	public IEnumerator RotateWallsSlowContinuous(int wallIndex, Transform thisTransform, Transform otherTransform,Vector3 rotateAxis, float degrees, float totalTime)
 	{
-		if(rotateing[temp]== true) {
+		if(rotateing[wallIndex]== true) {
 			yield break;
 		}
 		
 		rotating = true;
-		rotateing[temp] = true;
+		rotateing[wallIndex] = true;
 		Quaternion startRotation = thisTransform.rotation;
 		Vector3 startPosition = thisTransform.position;
 		Quaternion endRotation = thisTransform.rotation;
@@ -580,7 +580,7 @@ public class wallScript : MonoBehaviour
 		thisTransform.position = endPosition;
 		
 		rotating = false;
-		rotateing[temp] = false;
+		rotateing[wallIndex] = false;
 		counterTime++;
 	}
 	
@@ -588,14 +588,14 @@ public class wallScript : MonoBehaviour
 	/// Same sweep as rotateAllWalls, but with no final snap; Update places the walls once all four
 	/// finish.
 	/// </summary>
-	public IEnumerator revertAllWalls(int temp, Transform thisTransform, Transform otherTransform,Vector3 rotateAxis, float degrees, float totalTime)
+	public IEnumerator revertAllWalls(int wallIndex, Transform thisTransform, Transform otherTransform,Vector3 rotateAxis, float degrees, float totalTime)
 	{
-		if(rotateing[temp]== true) {
+		if(rotateing[wallIndex]== true) {
 			yield break;
 		}
 		
 		rotating = true;
-		rotateing[temp] = true;
+		rotateing[wallIndex] = true;
 		Quaternion startRotation = thisTransform.rotation;
 		Vector3 startPosition = thisTransform.position;
 		Quaternion endRotation = otherTransform.rotation;
@@ -613,7 +613,7 @@ public class wallScript : MonoBehaviour
 		}
 
 		rotating = false;
-		rotateing[temp] = false;
+		rotateing[wallIndex] = false;
 		counterTime++;
 	}
 	
